@@ -252,9 +252,9 @@ namespace AudioLoopMaker
                 using (var penSectionEnd = new Pen(options.Color.SectionEnd))
                 {
 
-                    // In Loop mode the end marker sits left and the start right, since playback
+                    // In Ordinary mode the end marker sits left and the start right, since playback
                     // jumps from end back to start.
-                    if (Loop == Loop.Loop)
+                    if (Loop == Loop.Ordinary)
                     {
                         if (range != 0)
                         {
@@ -289,7 +289,7 @@ namespace AudioLoopMaker
                     float[] bufferLeft = new float[0];
                     float[] bufferRight = new float[0];
 
-                    if (Loop == Loop.Loop)
+                    if (Loop == Loop.Ordinary)
                     {
                         // Left side reads backwards from endPosition and is returned in reversed
                         // order so index 0 is the sample nearest the seam.

@@ -5,6 +5,8 @@ namespace System.Runtime.CompilerServices
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Event | AttributeTargets.Parameter | AttributeTargets.ReturnValue | AttributeTargets.GenericParameter, AllowMultiple = false, Inherited = false)]
 	internal sealed partial class NullableAttribute : Attribute
 	{
+		public readonly byte[] NullableFlags;
+
 		/// <summary>
 		/// A single flag covers the whole type; the array form gives one flag per type position.
 		/// </summary>
@@ -25,6 +27,8 @@ namespace System.Runtime.CompilerServices
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Method | AttributeTargets.Interface | AttributeTargets.Delegate, AllowMultiple = false, Inherited = false)]
 	internal sealed partial class NullableContextAttribute : Attribute
 	{
+		public readonly byte Flag;
+
 		/// <summary>
 		/// Flag sets the default nullability for members inside the marked scope.
 		/// </summary>
