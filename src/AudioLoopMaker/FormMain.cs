@@ -91,8 +91,10 @@ namespace AudioLoopMaker
                 // the file is then rejected.
                 this.Pause();
 
+                // The reader is disposed once it has read the file, so the file can be saved over.
                 var reader = new WaveDataReader(path);
                 var tmpWaveData = reader.Read();
+                reader.Dispose();
 
                 // Any channel with no samples rejects the file. Min throws on a file with no
                 // channels at all, and the catch below reports that as a load failure.
@@ -603,7 +605,7 @@ namespace AudioLoopMaker
                     }
                 }
             };
-            form.LoadUpdateInfoAsync("https://audio-tools.example/materials/audio-loop-maker/");
+            form.LoadUpdateInfoAsync(System.Configuration.ConfigurationManager.AppSettings["UpdateInfoUrl"] ?? "https://audio-tools.example/materials/audio-loop-maker/");
         }
     }
 }

@@ -94,11 +94,10 @@ namespace AudioLoopMaker
                     // already exists at the destination makes File.Move throw.
                     File.Move(prevFiles[i], newFiles[i]);
                 }
-                // The flag is set on the old instance, and Load below replaces that instance with
-                // the moved file's contents, so the flag only persists if that file already held
-                // it or it is set again before Save.
-                Instance.Upgraded = true;
+                // The flag is set after Load has replaced the instance with the moved file's
+                // contents, so it is saved with them.
                 Load();
+                Instance.Upgraded = true;
             }
         }
     }

@@ -23,8 +23,9 @@ namespace Garveria.Common
                     GetDirectories(System.IO.Path.Combine(CurrentVersion, "..\\")).
                     Select(d => System.IO.Path.GetFileName(d)).
                     ToList();
-                // Ordering is by ordinal string comparison, not by numeric version.
-                dirs.Sort();
+                // Ordering is by version number, so 0.9.0 comes before 0.10.0; a name that is not
+                // a version counts as 0.0.
+                dirs = dirs.OrderBy(d => Version.TryParse(d, out var version) ? version : new Version()).ToList();
                 var currentDirName = System.IO.Path.GetFileName(CurrentVersion);
                 var index = dirs.IndexOf(currentDirName);
                 // If there is no earlier folder, or the current one is missing, the current path

@@ -113,10 +113,10 @@ namespace Garveria.DirectSound
                     {
                         for (int ichannel = 0; ichannel < channels; ichannel++)
                         {
-                            // Out-of-range floats are not clamped, so values at or beyond ±1.0
-                            // wrap when cast to short.
+                            // Floats are clamped to the 16-bit range, so values at or beyond ±1.0
+                            // saturate instead of wrapping to the other sign.
                             Array.Copy(
-                                BitConverter.GetBytes((short)(buffers[ichannel][sample] * 32768f)), 0,
+                                BitConverter.GetBytes((short)Math.Max(short.MinValue, Math.Min(short.MaxValue, buffers[ichannel][sample] * 32768f))), 0,
                                 ret, sample * bytesPerSample + ichannel * bytesPerSampleChannel,
                                 bytesPerSampleChannel);
                         }

@@ -23,10 +23,9 @@ namespace Garveria.Wave
             {
                 loopBuffers[i] = new float[loopLength];
 
-                // CopyTo copies the whole source, so a channel longer than the shortest one throws
-                // here.
-                buffers[i].CopyTo(loopBuffers[i], 0);
-                buffers[i].CopyTo(loopBuffers[i], bufferLength);
+                // Only the shortest length is copied, so a longer channel is trimmed.
+                Array.Copy(buffers[i], 0, loopBuffers[i], 0, bufferLength);
+                Array.Copy(buffers[i], 0, loopBuffers[i], bufferLength, bufferLength);
                 Array.Reverse(loopBuffers[i], bufferLength, bufferLength);
             }
             return loopBuffers;

@@ -205,9 +205,9 @@ namespace Garveria.Wave
 
         void WriteSampleAs32BitPcm(BinaryWriter bw, float sample)
         {
-            // The product is converted to int before the checks, so those bounds cannot catch an
-            // overflow; values at or beyond full scale are not reliably clamped.
-            int value = (int)(2147483648 * sample + 0.5);
+            // The product is checked as a double before it is converted to int, so values at or
+            // beyond full scale are clamped instead of overflowing.
+            double value = 2147483648 * sample + 0.5;
             if (value < int.MinValue)
             {
                 bw.Write(int.MinValue);
@@ -218,7 +218,7 @@ namespace Garveria.Wave
             }
             else
             {
-                bw.Write(value);
+                bw.Write((int)value);
             }
         }
 

@@ -61,11 +61,13 @@ namespace Garveria.Wave
                             WaveFormat format = new WaveFormat();
                             {
                                 ushort audioFormat = br.ReadUInt16();
-                                // The extensible format is treated as plain integer PCM, so
-                                // extensible float files are decoded as integers.
+                                // The extensible format keeps the real tag in the first two
+                                // bytes of its SubFormat, 22 bytes further on.
                                 if (audioFormat == 0xFFFE)  // WAVE_FORMAT_EXTENSIBLE
                                 {
-                                    format.FormatTag = WaveFormatTag.Pcm; // Maybe, laud
+                                    fs.Position += 22;
+                                    format.FormatTag = (WaveFormatTag)br.ReadUInt16();
+                                    fs.Position -= 24;
                                 }
                                 else
                                 {

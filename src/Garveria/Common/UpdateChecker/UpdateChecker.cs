@@ -41,9 +41,9 @@ namespace Garveria.Common.UpdateChecker
 						{
 							var data = UpdateInfoData.Load(stream);
 							this.LatestAppVersion = data.LatestAppVersion;
-							// Versions compare as strings, so "1.10.0" sorts before "1.9.0". A
+							// Versions compare by number, so "1.10.0" is newer than "1.9.0". A
 							// version equal to or older than the running one counts as latest.
-							this.IsLatest = (LatestAppVersion.CompareTo(System.Windows.Forms.Application.ProductVersion) <= 0);
+							this.IsLatest = (new Version(LatestAppVersion).CompareTo(new Version(System.Windows.Forms.Application.ProductVersion)) <= 0);
 
 							// Keys start empty so each line is appended with CRLF, e.g. ["a","b"]
 							// becomes "a\r\nb\r\n".
