@@ -108,9 +108,11 @@ namespace AudioLoopMaker.Tests
             var expectedAlternate = expectedOrdinary.Concat(expectedOrdinary.Reverse()).ToArray();
 
             using (var form = new FormMain(new[] { path }))
+            using (var dialogs = new Dialogs(Dialogs.Click("OK")))
             {
                 SetSection(form, 1000, 1100);
                 Ui.Get<ToolStripMenuItem>(form, "saveToolStripMenuItem").PerformClick();
+                Assert.Empty(dialogs.Captions);
                 var saved = Wav.Read(path);
                 Assert.Equal(expectedOrdinary, saved[0]);
                 Assert.Equal(expectedOrdinary.Select(v => v + 20000 / 32768f), saved[1]);
