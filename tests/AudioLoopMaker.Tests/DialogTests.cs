@@ -97,10 +97,17 @@ namespace AudioLoopMaker.Tests
             listener.Start();
             listener.BeginGetContext(result =>
             {
-                var context = listener.EndGetContext(result);
-                var bytes = System.Text.Encoding.UTF8.GetBytes(xml);
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
+                try
+                {
+                    var context = listener.EndGetContext(result);
+                    var bytes = System.Text.Encoding.UTF8.GetBytes(xml);
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+                catch (Exception)
+                {
+                    // The listener was closed before a request came.
+                }
             }, null);
             return listener;
         }
