@@ -33,6 +33,10 @@ namespace AudioLoopMaker.Tests
             LanguageSettingManager.Load(Settings.Instance.Language);
             var path = Wav.Numbered(dir);
 
+            using (var form = new FormMain(null))
+            {
+                Assert.Equal("再生", Ui.Get<Button>(form, "buttonListen").Text);
+            }
             using (var form = new FormMain(new[] { path }))
             {
                 Assert.Equal(4000, Ui.Get<WaveData>(form, "waveData").Buffers[0].Length);
