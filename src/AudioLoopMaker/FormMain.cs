@@ -338,6 +338,13 @@ namespace AudioLoopMaker
 
         private void radioButtonStart_CheckedChanged(object sender, EventArgs e)
         {
+            // Also raised when Start is unchecked, while End is already checked; the box then
+            // edits the end marker, so it is left to End's handler.
+            if (!this.radioButtonStart.Checked)
+            {
+                return;
+            }
+
             this.nudPosition.Value = this.pictureBoxWaveSummary.StartPosition;
 
             this.pictureBoxWaveLeft.Position = Position.Start;
@@ -346,6 +353,12 @@ namespace AudioLoopMaker
 
         private void radioButtonEnd_CheckedChanged(object sender, EventArgs e)
         {
+            // Likewise left to Start's handler when End is unchecked.
+            if (!this.radioButtonEnd.Checked)
+            {
+                return;
+            }
+
             this.nudPosition.Value = this.pictureBoxWaveSummary.EndPosition;
 
             pictureBoxWaveLeft.Position = Position.End;
@@ -604,6 +617,7 @@ namespace AudioLoopMaker
                         Settings.Instance.Preferences.NotifyUpdate = !form.DoNotShowAgain;
                     }
                 }
+                form.Dispose();
             };
             form.LoadUpdateInfoAsync(System.Configuration.ConfigurationManager.AppSettings["UpdateInfoUrl"] ?? "https://audio-tools.example/materials/audio-loop-maker/");
         }

@@ -441,9 +441,9 @@ namespace AudioLoopMaker
 
             if (width > length)
             {
-                // An all-zero buffer makes maxValue 0 and the ratio infinite.
+                // An all-zero buffer makes maxValue 0; its points then lie on 0 instead of NaN.
                 var maxValue = Math.Abs(buffer.Max(value => Math.Abs(value)));
-                var ratio = 1f / maxValue * options.WaveformHeightRate * Height / 2;
+                var ratio = (maxValue > 0 ? 1f / maxValue : 0f) * options.WaveformHeightRate * Height / 2;
                 for (int i = 0; i < length; i++)
                 {
                     var px = (float)i * width / length;
@@ -468,7 +468,7 @@ namespace AudioLoopMaker
             }
 
             var maxAmplitude = pairs.Max(pair => Math.Max(Math.Abs(pair.Min), Math.Abs(pair.Max)));
-            var ratioValue = 1f / maxAmplitude * options.WaveformHeightRate * Height / 2;
+            var ratioValue = (maxAmplitude > 0 ? 1f / maxAmplitude : 0f) * options.WaveformHeightRate * Height / 2;
 
             for (int i = 0; i < pairs.Length; i++)
             {

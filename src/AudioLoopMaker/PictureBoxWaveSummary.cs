@@ -334,7 +334,8 @@ namespace AudioLoopMaker
             if (width > length)
             {
                 var maxValue = Math.Abs(buffer.Max(value => Math.Abs(value)));
-                var ratio = 1f / maxValue * options.WaveformHeightRate * Height / 2;
+                // A silent buffer has no peak to scale by, so it is drawn flat on the centre line.
+                var ratio = (maxValue > 0 ? 1f / maxValue : 0f) * options.WaveformHeightRate * Height / 2;
                 for (int i = 0; i < length; i++)
                 {
                     // Dividing by length - 1 puts the last sample at the right edge; a one-sample
@@ -359,7 +360,7 @@ namespace AudioLoopMaker
             }
 
             var maxAmplitude = pairs.Max(pair => Math.Max(Math.Abs(pair.Min), Math.Abs(pair.Max)));
-            var ratioValue = 1f / maxAmplitude * options.WaveformHeightRate * Height / 2;
+            var ratioValue = (maxAmplitude > 0 ? 1f / maxAmplitude : 0f) * options.WaveformHeightRate * Height / 2;
 
             for (int i = 0; i < pairs.Length; i++)
             {

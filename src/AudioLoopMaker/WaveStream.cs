@@ -67,6 +67,8 @@ namespace AudioLoopMaker
                 // Channels of unequal length are treated as the shortest one; an empty outer array
                 // makes Min throw.
                 bufferLength = buffers.Min(b => b.Length);
+                // End is clamped again, so shorter buffers are not read past their length.
+                End = end;
             }
         }
 

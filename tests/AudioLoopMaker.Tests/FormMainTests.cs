@@ -201,6 +201,60 @@ namespace AudioLoopMaker.Tests
             }
         }
 
+        /// <summary>
+        /// A marker typed past the other one is clamped in the overview only, so the box and the
+        /// overview differ when the other grip is then dragged.
+        /// </summary>
+        [Fact]
+        public void DraggingAGrip_AfterTheOtherMarkerWasTypedPastIt_KeepsTheDraggedPosition()
+        {
+            using (var form = new FormMain(new[] { Wav.Numbered(dir) }))
+            {
+                var summary = Ui.Get<PictureBoxWaveSummary>(form, "pictureBoxWaveSummary");
+                summary.Dock = DockStyle.None;
+                summary.Size = new Size(400, 100);
+                var position = Ui.Get<NumericUpDown>(form, "nudPosition");
+                Action<string, int, int> mouse = (name, x, y) =>
+                    Ui.Call(summary, name, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+
+                SetSection(form, 1000, 3000);
+                Ui.Get<RadioButton>(form, "radioButtonEnd").Checked = true;
+                position.Value = 500;
+                mouse("OnMouseDown", 102, 2);
+                mouse("OnMouseMove", 52, 2);
+                mouse("OnMouseUp", 52, 2);
+                Assert.Equal(500, Ui.Get<WaveStream>(form, "waveStream").Start);
+
+                SetSection(form, 1000, 3000);
+                position.Value = 3500;
+                mouse("OnMouseDown", 298, 95);
+                mouse("OnMouseMove", 348, 95);
+                mouse("OnMouseUp", 348, 95);
+                Assert.Equal(3510, Ui.Get<WaveStream>(form, "waveStream").End);
+            }
+        }
+
+        [Fact]
+        public void Overview_DrawsASilentFileAsAFlatLine()
+        {
+            var background = new WaveViewOptions().Color.Background.ToArgb();
+            foreach (var frames in new[] { 4000, 50 })
+            {
+                var path = Path.Combine(dir, "silence.wav");
+                new WaveDataWriter().Write(path, Wav.Info(WaveFormatTag.Pcm, 16, 1), new[] { new float[frames] });
+                using (var form = new FormMain(new[] { path }))
+                using (var bitmap = new Bitmap(400, 100))
+                {
+                    var summary = Ui.Get<PictureBoxWaveSummary>(form, "pictureBoxWaveSummary");
+                    summary.Dock = DockStyle.None;
+                    summary.Size = new Size(400, 100);
+                    summary.DrawToBitmap(bitmap, new Rectangle(0, 0, 400, 100));
+
+                    Assert.NotEqual(background, bitmap.GetPixel(200, 50).ToArgb());
+                }
+            }
+        }
+
         [Fact]
         public void PositionBox_ClampsDragsAndSideButtonSteps()
         {

@@ -72,6 +72,15 @@ namespace AudioLoopMaker.Tests
         }
 
         [Fact]
+        public void Stream_ReadsWithinBuffersReplacedByShorterOnes()
+        {
+            var stream = new WaveStreamOrdinaryLoop(new[] { new float[100] });
+            stream.Buffers = new[] { new[] { 1f, 2f, 3f } };
+
+            Assert.Equal(new[] { 1f, 2f, 3f, 1f }, stream.Read(4)[0]);
+        }
+
+        [Fact]
         public void Player_ClampsFullScaleFloatsInsteadOfWrapping()
         {
             using (var owner = new Control())
