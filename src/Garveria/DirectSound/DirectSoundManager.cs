@@ -55,6 +55,8 @@ namespace Garveria.DirectSound
 		private bool ownsDevice;
 		private Func<int,byte[]> createBufferData;
 		private ulong count;
+		// Play, Dispose and the timer's pool thread write the buffer one at a time.
+		private readonly object feedLock = new object();
 		private double phase;
 
 		public Func<int,byte[]> CreateBufferData
@@ -88,15 +90,18 @@ namespace Garveria.DirectSound
 		}
 		public void Play()
 		{
-			// Stops the timer first so a tick cannot write while the whole buffer is refilled.
+			// Stops the timer first so a tick cannot write while the whole buffer is refilled; the
+			// lock waits for a tick already running.
 			Stop();
 
-			buffer.SetCurrentPosition(0);
-			// バッファを埋める。
-			nextWrite = 0;
-			Feed(bufferBytes);
-			timer.Enabled = true;
-			buffer.Play(0, BufferPlayFlags.Looping);
+			lock (feedLock) {
+				buffer.SetCurrentPosition(0);
+				// バッファを埋める。
+				nextWrite = 0;
+				Feed(bufferBytes);
+				timer.Enabled = true;
+				buffer.Play(0, BufferPlayFlags.Looping);
+			}
 		}
 		public void Stop()
 		{
@@ -109,17 +114,19 @@ namespace Garveria.DirectSound
 		public void Dispose()
 		{
 			Stop();
-			if (timer != null) {
-				timer.Dispose();
-				timer = null;
-			}
-			if (buffer != null) {
-				buffer.Dispose();
-				buffer = null;
-			}
-			if (ownsDevice && device != null) {
-				device.Dispose();
-				device = null;
+			lock (feedLock) {
+				if (timer != null) {
+					timer.Dispose();
+					timer = null;
+				}
+				if (buffer != null) {
+					buffer.Dispose();
+					buffer = null;
+				}
+				if (ownsDevice && device != null) {
+					device.Dispose();
+					device = null;
+				}
 			}
 			GC.SuppressFinalize(this);
 		}
@@ -127,7 +134,12 @@ namespace Garveria.DirectSound
 		// タイマーハンドラ
 		private void timer_Elapsed(object sender, ElapsedEventArgs e)
 		{
-			Feed(GetPlayedSize());
+			// A tick that waited for Dispose finds no buffer left to fill.
+			lock (feedLock) {
+				if (buffer != null) {
+					Feed(GetPlayedSize());
+				}
+			}
 		}
 		// 現在の再生位置を調べ、書き込み可能なデータ数を計算する。
 		private int GetPlayedSize()

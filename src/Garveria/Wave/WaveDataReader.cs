@@ -138,6 +138,12 @@ namespace Garveria.Wave
         /// </exception>
         public float[][] ReadSamplesAsFloat()
         {
+            // Without RIFF, fmt and data chunks no stream was opened.
+            if (!waveInfo.IsLoadSuccessful)
+            {
+                throw new InvalidOperationException("Not a wave file.");
+            }
+
             // Reading always restarts at the data chunk, so calling this twice returns the same
             // samples.
             fileStream.Position = positionDataBegin;

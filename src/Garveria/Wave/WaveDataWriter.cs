@@ -71,7 +71,7 @@ namespace Garveria.Wave
             int minSample = buffers.Min(s => s.Length);
             // All channels are cut to the shortest buffer so every frame is complete, e.g. 2
             // channels of 1000 and 900 samples at 16 bits give 2 * 900 * 2 = 3600 bytes.
-            int dataSize = buffers.Length * minSample * format.BitsPerSample / 8;
+            int dataSize = channels * minSample * format.BitsPerSample / 8;
             // The RIFF size excludes its own 8-byte header: 4 for "WAVE", 8 + 16 for fmt and 8 for
             // the data header.
             int fileSize = dataSize + 36;

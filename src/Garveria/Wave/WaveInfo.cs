@@ -76,9 +76,13 @@ namespace Garveria.Wave
                             }
                             format.Channels = (short)br.ReadUInt16();
                             format.SampleRate = (int)br.ReadUInt32();
-                            format.AverageBytesPerSecond = (int)br.ReadUInt32();
-                            format.BlockAlign = (short)br.ReadUInt16();
+                            var averageBytesPerSecond = (int)br.ReadUInt32();
+                            var blockAlign = (short)br.ReadUInt16();
                             format.BitsPerSample = (short)br.ReadUInt16();
+                            // Set after the bits, whose setter recomputes them, so the file's own
+                            // values are kept.
+                            format.AverageBytesPerSecond = averageBytesPerSecond;
+                            format.BlockAlign = blockAlign;
                             this.WaveFormat = format;
                         }
                         else if (chunk.IsIdEqual("data"))
@@ -86,8 +90,8 @@ namespace Garveria.Wave
                             ChunkData = chunk;
                         }
 
-                        // Go to next chunk
-                        fs.Seek(chunk.Position + chunk.Size, SeekOrigin.Begin);
+                        // Go to next chunk; a chunk of odd size is followed by a pad byte.
+                        fs.Seek(chunk.Position + chunk.Size + (chunk.Size & 1), SeekOrigin.Begin);
                     }
 
                     IsLoadSuccessful = ChunkRiff != null && ChunkFmt != null && ChunkData != null;

@@ -34,32 +34,42 @@ namespace Garveria.Common.UpdateChecker
 				WebClient wc = new WebClient();
 				wc.DownloadDataCompleted += (s, e) =>
 				{
-					// OnUpdateInfoLoad is raised only after a successful download.
+					wc.Dispose();
+					// OnUpdateInfoLoad is raised only after a successful download of readable
+					// information.
 					if (e.Error == null)
 					{
-						using (var stream = new MemoryStream(e.Result))
+						try
 						{
-							var data = UpdateInfoData.Load(stream);
-							this.LatestAppVersion = data.LatestAppVersion;
-							// Versions compare by number, so "1.10.0" is newer than "1.9.0". A
-							// version equal to or older than the running one counts as latest.
-							this.IsLatest = (new Version(LatestAppVersion).CompareTo(new Version(System.Windows.Forms.Application.ProductVersion)) <= 0);
+							using (var stream = new MemoryStream(e.Result))
+							{
+								var data = UpdateInfoData.Load(stream);
+								this.LatestAppVersion = data.LatestAppVersion;
+								// Versions compare by number, so "1.10.0" is newer than "1.9.0". A
+								// version equal to or older than the running one counts as latest.
+								this.IsLatest = (new Version(LatestAppVersion).CompareTo(new Version(System.Windows.Forms.Application.ProductVersion)) <= 0);
 
-							// Keys start empty so each line is appended with CRLF, e.g. ["a","b"]
-							// becomes "a\r\nb\r\n".
-							LatestChangelogMap["ja"] = string.Empty;
-							LatestChangelogMap["en"] = string.Empty;
-							foreach (var v in data.ChangelogJapanese)
-							{
-								LatestChangelogMap["ja"] += v + "\r\n";
-							}
-							foreach (var v in data.ChangelogEnglish)
-							{
-								LatestChangelogMap["en"] += v + "\r\n";
+								// Keys start empty so each line is appended with CRLF, e.g. ["a","b"]
+								// becomes "a\r\nb\r\n".
+								LatestChangelogMap["ja"] = string.Empty;
+								LatestChangelogMap["en"] = string.Empty;
+								foreach (var v in data.ChangelogJapanese)
+								{
+									LatestChangelogMap["ja"] += v + "\r\n";
+								}
+								foreach (var v in data.ChangelogEnglish)
+								{
+									LatestChangelogMap["en"] += v + "\r\n";
+								}
 							}
 						}
+						catch
+						{
+							// Malformed XML or version reads as up to date, as a failed download does.
+							IsLatest = true;
+							return;
+						}
 						OnUpdateInfoLoad(this, EventArgs.Empty);
-						wc.Dispose();
 					}
 				};
 				// Exceptions raised before the request starts, such as a malformed URL, are
