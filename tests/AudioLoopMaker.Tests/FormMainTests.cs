@@ -172,14 +172,23 @@ namespace AudioLoopMaker.Tests
             }
         }
 
+        /// <summary>
+        /// The overview at 400 x 100 pixels, so a pixel spans 10 frames of the numbered file.
+        /// </summary>
+        static PictureBoxWaveSummary Overview(FormMain form)
+        {
+            var summary = Ui.Get<PictureBoxWaveSummary>(form, "pictureBoxWaveSummary");
+            summary.Dock = DockStyle.None;
+            summary.Size = new Size(400, 100);
+            return summary;
+        }
+
         [Fact]
         public void DraggingOverviewGrips_MovesMarkersInAllViewsAndTheStream()
         {
             using (var form = new FormMain(new[] { Wav.Numbered(dir) }))
             {
-                var summary = Ui.Get<PictureBoxWaveSummary>(form, "pictureBoxWaveSummary");
-                summary.Dock = DockStyle.None;
-                summary.Size = new Size(400, 100);
+                var summary = Overview(form);
                 Action<string, MouseButtons, int, int> mouse = (name, button, x, y) =>
                     Ui.Call(summary, name, new MouseEventArgs(button, 1, x, y, 0));
 
@@ -210,9 +219,7 @@ namespace AudioLoopMaker.Tests
         {
             using (var form = new FormMain(new[] { Wav.Numbered(dir) }))
             {
-                var summary = Ui.Get<PictureBoxWaveSummary>(form, "pictureBoxWaveSummary");
-                summary.Dock = DockStyle.None;
-                summary.Size = new Size(400, 100);
+                var summary = Overview(form);
                 var position = Ui.Get<NumericUpDown>(form, "nudPosition");
                 Action<string, int, int> mouse = (name, x, y) =>
                     Ui.Call(summary, name, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
@@ -245,10 +252,7 @@ namespace AudioLoopMaker.Tests
                 using (var form = new FormMain(new[] { path }))
                 using (var bitmap = new Bitmap(400, 100))
                 {
-                    var summary = Ui.Get<PictureBoxWaveSummary>(form, "pictureBoxWaveSummary");
-                    summary.Dock = DockStyle.None;
-                    summary.Size = new Size(400, 100);
-                    summary.DrawToBitmap(bitmap, new Rectangle(0, 0, 400, 100));
+                    Overview(form).DrawToBitmap(bitmap, new Rectangle(0, 0, 400, 100));
 
                     Assert.NotEqual(background, bitmap.GetPixel(200, 50).ToArgb());
                 }
