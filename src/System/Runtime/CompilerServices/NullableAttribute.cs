@@ -3,7 +3,7 @@ using System;
 namespace System.Runtime.CompilerServices
 {
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Event | AttributeTargets.Parameter | AttributeTargets.ReturnValue | AttributeTargets.GenericParameter, AllowMultiple = false, Inherited = false)]
-	internal sealed partial class NullableAttribute : Attribute
+	internal sealed class NullableAttribute : Attribute
 	{
 		public readonly byte[] NullableFlags;
 
@@ -25,7 +25,7 @@ namespace System.Runtime.CompilerServices
 namespace System.Runtime.CompilerServices
 {
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Method | AttributeTargets.Interface | AttributeTargets.Delegate, AllowMultiple = false, Inherited = false)]
-	internal sealed partial class NullableContextAttribute : Attribute
+	internal sealed class NullableContextAttribute : Attribute
 	{
 		public readonly byte Flag;
 
