@@ -429,13 +429,13 @@ namespace AudioLoopMaker
 
                 if (this.radioButtonStart.Checked)
                 {
-                    this.nudPosition.Value = this.nudPosition.Value = this.waveStream.Start;
+                    this.nudPosition.Value = this.waveStream.Start;
                     this.pictureBoxWaveLeft.Position = Position.Start;
                     this.pictureBoxWaveRight.Position = Position.Start;
                 }
                 else if (this.radioButtonEnd.Checked)
                 {
-                    this.nudPosition.Value = this.nudPosition.Value = this.waveStream.End;
+                    this.nudPosition.Value = this.waveStream.End;
                     this.pictureBoxWaveLeft.Position = Position.End;
                     this.pictureBoxWaveRight.Position = Position.End;
                 }
@@ -448,7 +448,6 @@ namespace AudioLoopMaker
             // DragDrop is not raised for them.
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
-                string[] filePaths = (string[])e.Data.GetData(DataFormats.FileDrop);
                 e.Effect = DragDropEffects.Copy;
             }
         }

@@ -164,8 +164,7 @@ namespace Garveria.DirectSound
 				buffer.Restore();
 			}
 
-			byte[] tmp = new byte[feedBytes];
-			tmp = createBufferData.Invoke(feedBytes);
+			byte[] tmp = createBufferData.Invoke(feedBytes);
 
 			// バッファに書き込む。
 			if (buffer != null) {

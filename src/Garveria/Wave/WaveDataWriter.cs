@@ -144,11 +144,11 @@ namespace Garveria.Wave
             int value = (int)(128 * sample + 128 + 0.5);
             if (value < byte.MinValue)
             {
-                bw.Write((byte)byte.MinValue);
+                bw.Write(byte.MinValue);
             }
             else if (value > byte.MaxValue)
             {
-                bw.Write((byte)byte.MaxValue);
+                bw.Write(byte.MaxValue);
             }
             else
             {
@@ -163,11 +163,11 @@ namespace Garveria.Wave
             int value = (int)(32768 * sample + 0.5f);
             if (value < short.MinValue)
             {
-                bw.Write((short)short.MinValue);
+                bw.Write(short.MinValue);
             }
             else if (value > short.MaxValue)
             {
-                bw.Write((short)short.MaxValue);
+                bw.Write(short.MaxValue);
             }
             else
             {
@@ -180,15 +180,15 @@ namespace Garveria.Wave
             int value = (int)(8388608 * sample + 0.5);
             if (value < -8388608)
             {
-                Write(bw, (int)-8388608);
+                Write(bw, -8388608);
             }
             else if (value > 8388607)
             {
-                Write(bw, (int)8388607);
+                Write(bw, 8388607);
             }
             else
             {
-                Write(bw, (int)value);
+                Write(bw, value);
             }
         }
 

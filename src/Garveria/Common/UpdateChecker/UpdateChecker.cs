@@ -103,7 +103,6 @@ namespace Garveria.Common.UpdateChecker
 		{
 			try
 			{
-				var serializer = new System.Xml.Serialization.XmlSerializer(typeof(UpdateInfoData));
 				using (var file = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 					return Load(file);
 			}
