@@ -334,18 +334,18 @@ namespace AudioLoopMaker
 
 
 
-                    using (Pen purse = new Pen(options.Color.Waveform, 1))
+                    using (Pen penWaveform = new Pen(options.Color.Waveform, 1))
                     {
                         // 左
                         if (pointsLeft.Length > 1)
                         {
-                            g.DrawLines(purse, pointsLeft);
+                            g.DrawLines(penWaveform, pointsLeft);
                         }
 
                         // 右
                         if (pointsRight.Length > 1)
                         {
-                            g.DrawLines(purse, pointsRight);
+                            g.DrawLines(penWaveform, pointsRight);
                         }
 
                     }

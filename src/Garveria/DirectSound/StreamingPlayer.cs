@@ -84,7 +84,7 @@ namespace Garveria.DirectSound
             // The start offset in samples is turned into 100 ns ticks, e.g. 48000 samples at 48000
             // Hz gives 10,000,000 ticks, which is one second.
             this.startPositionTime = new DateTime(
-                (long)(10000000L * currentPosition / (double)sampleRate));
+                (long)(TimeSpan.TicksPerSecond * currentPosition / (double)sampleRate));
             this.cursorPositionTicks = startPositionTime.Ticks;
             this.prevDateTime = System.DateTime.Now;
 
