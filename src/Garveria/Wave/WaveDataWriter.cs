@@ -67,7 +67,7 @@ namespace Garveria.Wave
 
             var format = info.WaveFormat;
             var channels = format.Channels;
-            format.Channels = (short)channels;
+            format.Channels = channels;
             int minSample = buffers.Min(s => s.Length);
             // All channels are cut to the shortest buffer so every frame is complete, e.g. 2
             // channels of 1000 and 900 samples at 16 bits give 2 * 900 * 2 = 3600 bytes.
