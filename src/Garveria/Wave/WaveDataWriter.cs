@@ -67,6 +67,8 @@ namespace Garveria.Wave
 
             var format = info.WaveFormat;
             var channels = format.Channels;
+            // Setting Channels again recomputes the block align and byte rate, so the fmt chunk
+            // matches the data written below.
             format.Channels = channels;
             int minSample = buffers.Min(s => s.Length);
             // All channels are cut to the shortest buffer so every frame is complete, e.g. 2
