@@ -35,14 +35,16 @@ namespace AudioLoopMaker
             // The player is created before the loop radio buttons are set below, because their
             // handler calls Pause and so uses the player.
             this.player = new StreamingPlayer(this);
-            // The player calls this when it needs more audio. The cursor is set before Read, so it
-            // marks where the returned chunk begins. Null is returned while no file has been
-            // loaded.
+            // The player calls this when it needs more audio, mostly from its timer's pool thread.
+            // The position is taken before Read, so the cursor marks where the returned chunk
+            // begins; the cursor itself is set on the window's thread, which owns the control.
+            // Null is returned while no file has been loaded.
             this.player.CreateBufferData = length =>
             {
                 if (this.waveStream != null)
                 {
-                    this.pictureBoxWaveSummary.CursorPosition = this.waveStream.BufferPosition;
+                    var position = this.waveStream.BufferPosition;
+                    this.BeginInvoke((Action)(() => this.pictureBoxWaveSummary.CursorPosition = position));
                     return this.waveStream.Read(length);
                 }
                 else

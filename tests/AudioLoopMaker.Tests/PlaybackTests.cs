@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Garveria.DirectSound;
 using Xunit;
@@ -43,6 +44,7 @@ namespace AudioLoopMaker.Tests
         {
             using (var form = new FormMain(new[] { Wav.Numbered(dir) }))
             {
+                form.Show();
                 var position = Ui.Get<NumericUpDown>(form, "nudPosition");
                 Ui.Get<RadioButton>(form, "radioButtonEnd").Checked = true;
                 position.Value = 1100;
@@ -52,7 +54,20 @@ namespace AudioLoopMaker.Tests
                 Ui.Call(form, "Listen");
                 Thread.Sleep(300);
                 Ui.Call(form, "FormMain_KeyDown", form, new KeyEventArgs(Keys.Space));
-                Assert.InRange(Ui.Get<PictureBoxWaveSummary>(form, "pictureBoxWaveSummary").CursorPosition, 1000, 1099);
+                var summary = Ui.Get<PictureBoxWaveSummary>(form, "pictureBoxWaveSummary");
+                Application.DoEvents();
+                // A read that stopped at the section's end leaves the position there until the next
+                // read wraps it.
+                Assert.InRange(summary.CursorPosition, 1000, 1100);
+
+                // The player asks for audio on its timer's pool thread; the cursor, which the
+                // window's thread owns, moves only once that thread runs.
+                summary.CursorPosition = 0;
+                var cursor = Ui.Get<WaveStream>(form, "waveStream").BufferPosition;
+                Task.Run(() => Ui.Get<StreamingPlayer>(form, "player").CreateBufferData(10)).Wait();
+                Assert.Equal(0, summary.CursorPosition);
+                Application.DoEvents();
+                Assert.Equal(cursor, summary.CursorPosition);
 
                 var ordinary = HeardLeft();
                 Assert.True(ordinary.Length > 300);
