@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using Garveria.DirectSound;
 using Xunit;
@@ -64,7 +63,9 @@ namespace AudioLoopMaker.Tests
                 // window's thread owns, moves only once that thread runs.
                 summary.CursorPosition = 0;
                 var cursor = Ui.Get<WaveStream>(form, "waveStream").BufferPosition;
-                Task.Run(() => Ui.Get<StreamingPlayer>(form, "player").CreateBufferData(10)).Wait();
+                var timer = new Thread(() => Ui.Get<StreamingPlayer>(form, "player").CreateBufferData(10));
+                timer.Start();
+                timer.Join();
                 Assert.Equal(0, summary.CursorPosition);
                 Application.DoEvents();
                 Assert.Equal(cursor, summary.CursorPosition);
